@@ -189,7 +189,7 @@ public class ObjectSpawn : MonoBehaviour
                 }
             }else if(objects[i].tag == "Laser")
             {
-                if (objects[i].transform.localScale.x < scales[i])
+                if (objects[i].transform.localScale.y < scales[i])
                 {
                     objects[i].transform.localScale = objects[i].transform.localScale + new Vector3(0, 10 * Time.deltaTime, 0);
                 }
@@ -238,7 +238,7 @@ public class ObjectSpawn : MonoBehaviour
             do
             {
                 newScene = Random.Range(0, 5);
-            } while (regions[newScene] && newScene != region);
+            } while (regions[newScene] || newScene == region);
             regions[newScene] = true;
             region = newScene;
 
