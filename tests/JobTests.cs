@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -61,16 +63,24 @@ public class JobTests
     public void NewObjectSpawnSpawnsEveryKindThroughAllRegionsAndClearsWhatIsBehind()
     {
         Scenes.Game(Play.Beat(), 1);
-        var seen = new System.Collections.Generic.HashSet<string>();
+        NewObjectSpawn spawn = GameObject.Find("ObjectSpawner").GetComponent<NewObjectSpawn>();
+        FieldInfo nextRegionPos = typeof(NewObjectSpawn).GetField("nextRegionPos", BindingFlags.Instance | BindingFlags.NonPublic);
+        var seen = new HashSet<string>();
+        bool nextRegionFilled = false;
+        var nearGap = new List<GameObject>();
         Play.Run(40, () =>
         {
-            foreach (GameObject go in Engine.Objects)
-            {
-                seen.Add(go.tag);
-            }
+            seen.UnionWith(Engine.Objects.Select(go => go.tag));
+            nextRegionFilled |= Engine.Objects.Any(go => Play.OnBeat(go) && go.transform.position.z > (float)nextRegionPos.GetValue(spawn));
             Assert.DoesNotContain(Engine.Objects, go => go.tag != "Untagged" && go.transform.position.z < Play.CameraZ - 17);
+            // Cleared within a frame: the clearing loop passes over the object after one it removes.
+            List<GameObject> gaps = Play.Tagged("Hole").Concat(Play.Tagged("Rotor")).ToList();
+            List<GameObject> near = Engine.Objects.Where(go => Play.OnBeat(go) && gaps.Any(gap => Math.Abs(go.transform.position.z - gap.transform.position.z) < (gap.tag == "Hole" ? 3.5f : 1))).ToList();
+            Assert.Empty(near.Intersect(nearGap));
+            nearGap = near;
         });
-        Assert.Superset(new System.Collections.Generic.HashSet<string> { "Meteor", "FollowingMeteor", "Laser", "Wall", "Tunnel", "Ring", "Rotor", "Hole" }, seen);
+        Assert.True(nextRegionFilled);
+        Assert.Superset(new HashSet<string> { "Meteor", "FollowingMeteor", "Laser", "Wall", "Tunnel", "Ring", "Rotor", "Hole" }, seen);
     }
 
     [Fact]
@@ -79,7 +89,7 @@ public class JobTests
         Scenes.OldGame(Play.Beat());
         Play.Run(10, () => Assert.DoesNotContain(Engine.Objects, go => go.tag != "Untagged" && go.transform.position.z < Play.CameraZ - 21));
         Assert.NotEmpty(Play.Tagged("Meteor"));
-        Assert.DoesNotContain(Engine.Objects, go => go.tag == "FollowingMeteor" || go.tag == "Laser" || go.tag == "Wall");
+        Assert.DoesNotContain(Engine.Objects, go => Play.OnBeat(go) && go.tag != "Meteor");
     }
 
     [Fact]

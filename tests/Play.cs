@@ -48,6 +48,9 @@ static class Play
 
     public static IEnumerable<GameObject> Tagged(string tag) => Engine.Objects.Where(go => go.tag == tag);
 
+    // The kinds that the spawners make only on a beat.
+    public static bool OnBeat(GameObject go) => go.tag == "Meteor" || go.tag == "FollowingMeteor" || go.tag == "Laser" || go.tag == "Wall";
+
     public static float CameraZ => GameObject.Find("Main Camera").transform.position.z;
 
     public static void AssertWithin(Vector3 v, Vector3 min, Vector3 max)

@@ -21,7 +21,7 @@ public class SpawnRuleTests
         foreach (Action scene in new Action[] { () => Scenes.Game(Play.Beat(true), 1), () => Scenes.OldGame(Play.Beat(true)) })
         {
             scene();
-            Play.Run(40, () => Assert.DoesNotContain(Engine.Objects, go => go.tag == "Meteor" || go.tag == "FollowingMeteor" || go.tag == "Laser" || go.tag == "Wall"));
+            Play.Run(40, () => Assert.DoesNotContain(Engine.Objects, Play.OnBeat));
         }
     }
 
@@ -46,7 +46,7 @@ public class SpawnRuleTests
     {
         Scenes.OldGame(Play.Beat());
         float tallest = 0;
-        Play.Run(90, () => tallest = Play.Tagged("Laser").Select(go => go.transform.localScale.y).DefaultIfEmpty(tallest).Max());
+        Play.Run(90, () => tallest = Play.Tagged("Laser").Select(go => go.transform.localScale.y).Append(tallest).Max());
         Assert.InRange(tallest, 10, 10.2f);
     }
 
