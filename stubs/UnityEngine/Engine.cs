@@ -15,7 +15,6 @@ namespace UnityEngine
         {
             scene.Clear();
             Time.time = 0;
-            Time.timeScale = 1;
         }
 
         // A placeholder prefab: kept out of the scene, so it never starts, updates or is found.

@@ -25,7 +25,7 @@ namespace UnityEngine
         {
             Vector3 toTarget = target - current;
             float distance = (float)Math.Sqrt(toTarget.x * toTarget.x + toTarget.y * toTarget.y + toTarget.z * toTarget.z);
-            if (distance <= maxDistanceDelta || distance == 0)
+            if (distance <= maxDistanceDelta)
             {
                 return target;
             }
