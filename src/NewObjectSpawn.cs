@@ -452,6 +452,7 @@ public class NewObjectSpawn : MonoBehaviour
             {
                 Destroy(objects[i]);
                 objects.RemoveAt(i);
+                i--;
             }
         }
     }
@@ -484,6 +485,7 @@ public class NewObjectSpawn : MonoBehaviour
             {
                 Destroy(objects[i]);
                 objects.RemoveAt(i);
+                i--;
             }
         }
     }

@@ -434,13 +434,14 @@ public class ObjectSpawn : MonoBehaviour
         //Förstör objekten som är bakom spelaren
         for (int i = 0; i < objects.Count; i++)
         {
-            // Removing at i shifts the next object down unchecked until the next frame; scales
-            // must be removed at the same index to stay aligned.
+            // Removing at i shifts the next object down to i; scales must be removed at the same
+            // index to stay aligned.
             if(objects[i].transform.position.z < camera.transform.position.z - 20)
             {
                 Destroy(objects[i]);
                 objects.RemoveAt(i);
                 scales.RemoveAt(i);
+                i--;
             }
         }
     }

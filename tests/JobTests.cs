@@ -73,7 +73,7 @@ public class JobTests
             seen.UnionWith(Engine.Objects.Select(go => go.tag));
             nextRegionFilled |= Engine.Objects.Any(go => Play.OnBeat(go) && go.transform.position.z > (float)nextRegionPos.GetValue(spawn));
             Assert.DoesNotContain(Engine.Objects, go => go.tag != "Untagged" && go.transform.position.z < Play.CameraZ - 17);
-            // Cleared within a frame: the clearing loop passes over the object after one it removes.
+            // Nothing near a hole or rotor stays two frames running.
             List<GameObject> gaps = Play.Tagged("Hole").Concat(Play.Tagged("Rotor")).ToList();
             List<GameObject> near = Engine.Objects.Where(go => Play.OnBeat(go) && gaps.Any(gap => Math.Abs(go.transform.position.z - gap.transform.position.z) < (gap.tag == "Hole" ? 3.5f : 1))).ToList();
             Assert.Empty(near.Intersect(nearGap));
