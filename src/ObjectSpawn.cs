@@ -197,22 +197,22 @@ public class ObjectSpawn : MonoBehaviour
         }
 
         //byta region
-        int newRegion = 0;
+        int regionDuration = 0;
         // Tunnel region gets 100 seconds, but normally ends sooner through tunnelEnded.
         if(region == 3)//om spelaren är i tunnelregionen tar det längre tid att komma till nästa region
         {
-            newRegion = 100;
+            regionDuration = 100;
         }
         else
         {
-            newRegion = 18;
+            regionDuration = 18;
         }
 
-        if (time > newRegion || tunnelEnded)
+        if (time > regionDuration || tunnelEnded)
         {
             time = 0;
             bool resetCheck = true;
-            int newScene = 0;
+            int newRegion = 0;
             tunnelSpawned = false;
             tunnelEnded = false;
 
@@ -237,10 +237,10 @@ public class ObjectSpawn : MonoBehaviour
             //Väljer en ny region med argumenten
             do
             {
-                newScene = Random.Range(0, 5);
-            } while (regions[newScene] || newScene == region);
-            regions[newScene] = true;
-            region = newScene;
+                newRegion = Random.Range(0, regions.Length);
+            } while (regions[newRegion] || newRegion == region);
+            regions[newRegion] = true;
+            region = newRegion;
 
             //spawnar ringen om det inte är i tunnelregionen
             if(region != 3)
