@@ -272,9 +272,7 @@ public class ObjectSpawn : MonoBehaviour
             GameObject go;
             float scale = 0.45f;
             Vector3 position;
-            // Despite its name, this is true only when no tunnel object exists, and only then is a
-            // rotor spawned.
-            bool tunnel = true;
+            bool noTunnel = true;
 
             //ser ifall det finns ett hål
             for (int i = 0; i < objects.Count; i++)
@@ -291,7 +289,7 @@ public class ObjectSpawn : MonoBehaviour
             {
                 if (objects[i].tag == "Tunnel")
                 {
-                    tunnel = false;
+                    noTunnel = false;
                 }
             }
 
@@ -304,7 +302,7 @@ public class ObjectSpawn : MonoBehaviour
                 position = new Vector3(0, 2, camera.transform.position.z + 20);
             }
             
-            if (tunnel)
+            if (noTunnel)
             {
                 //skapa rotorn
                 go = Instantiate(rotorPrefab, position, transform.rotation);
