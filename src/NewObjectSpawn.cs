@@ -355,7 +355,7 @@ public class NewObjectSpawn : MonoBehaviour
 
         if(!rotorOrHoleSpawned)
         {
-            GameObject go;
+            GameObject prefab;
             int newIndex = Random.Range(0, 2);
             // The first object lands between 8 and a quarter of regionSize past the region start;
             // with regionSize 40 that is 8 to 10.
@@ -377,11 +377,11 @@ public class NewObjectSpawn : MonoBehaviour
                     //spawnar dubbel rotor med en chans
                     if (level >= 1 && Random.value > 0.5f)
                     {
-                        go = doubleRotorPrefab;
+                        prefab = doubleRotorPrefab;
                     }
                     else
                     {
-                        go = rotorPrefab;
+                        prefab = rotorPrefab;
                     }
                     zRotation = Random.Range(0f, 360f);
                 }
@@ -391,12 +391,12 @@ public class NewObjectSpawn : MonoBehaviour
                     if (level >= 2 && Random.value >= 0.5f)
                     {
                         scale = new Vector3(2.5f, 2.5f, 2.5f);
-                        go = rotatingHolePrefab;
+                        prefab = rotatingHolePrefab;
                     }
                     else
                     {
                         scale = new Vector3(350, 350, 5000);
-                        go = holePrefab;
+                        prefab = holePrefab;
                     }
                     // Rounding a 0..4 value gives 0 to 4, so 0 and 360 degrees both mean no turn.
                     zRotation = Mathf.RoundToInt(Random.Range(0f, 4f)) * 90;
@@ -408,7 +408,7 @@ public class NewObjectSpawn : MonoBehaviour
                 if(position.z - 25 > cam.transform.position.z)
                 {
                     //spawnar objektet
-                    GameObject newObj = Instantiate(go, position, transform.rotation);
+                    GameObject newObj = Instantiate(prefab, position, transform.rotation);
                     newObj.transform.localScale = scale;
                     newObj.transform.Rotate(0, 0, zRotation);
                     objects.Add(newObj);
